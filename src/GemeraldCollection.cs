@@ -101,9 +101,9 @@ namespace StarSwipe
                 double chance = random.NextDouble();
                 GemeraldTypes type;
                 //determine which gemerald based on the gemerald amount setting and probability
-                switch ((GemeraldAmounts)game.DataDictionary[TData.GemeraldAmount])
+                switch ((GemeraldAmounts)game.DataDictionary[TData.CurrentGemeralds])
                 {
-                    case GemeraldAmounts.Wealthy:
+                    case GemeraldAmounts.Three:
                         if (chance < GlobalDefs.PinkGemFloatWealthy)
                         {
                             type = GemeraldTypes.Pink;
@@ -117,7 +117,7 @@ namespace StarSwipe
                             type = GemeraldTypes.Gold;
                         }
                         break;
-                    case GemeraldAmounts.Normal:
+                    case GemeraldAmounts.Two:
                         if (chance < GlobalDefs.PinkGemFloatNormal)
                         {
                             type = GemeraldTypes.Pink;
@@ -131,7 +131,7 @@ namespace StarSwipe
                             type = GemeraldTypes.Gold;
                         }
                         break;
-                    case GemeraldAmounts.Cheap:
+                    case GemeraldAmounts.One:
                         if (chance < GlobalDefs.PinkGemFloatCheap)
                         {
                             type = GemeraldTypes.Pink;
@@ -145,7 +145,7 @@ namespace StarSwipe
                             type = GemeraldTypes.Gold;
                         }
                         break;
-                    case GemeraldAmounts.Extreme:
+                    case GemeraldAmounts.Four:
                         if (chance < GlobalDefs.PinkGemFloatExtreme)
                         {
                             type = GemeraldTypes.Pink;

@@ -120,7 +120,7 @@ namespace StarSwipe
 
         public override void Update(GameTime gameTime)
         {
-            if (game.CurrentRunType == RunTypes.PlayerTurn)
+            if (game.CurrentRunType == RunTypes.Game)
             {
 
                 if (!game.Running)
@@ -340,7 +340,7 @@ namespace StarSwipe
 
         public void Draw(SpriteBatch spriteBatch)
         {
-            if (game.CurrentRunType == RunTypes.PlayerTurn)
+            if (game.CurrentRunType == RunTypes.Game)
             {
                 spriteBatch.Draw(whiteTexture, shieldLocation, shieldSource, Color.Teal, 0f,
                     Vector2.Zero, 1f, SpriteEffects.FlipVertically, 0f);
@@ -406,11 +406,11 @@ namespace StarSwipe
                     {
                         // The reward shown is the mission value plus 10 per gemerald collected.
                         // DataDictionary must be a Dictionary keyed by TData that holds a long
-                        // under MissionValue, or the casts throw.
+                        // under GemeraldPrice, or the casts throw.
                         spriteBatch.DrawString(font, "Success! You Earned " + 
-                            ((long)((Dictionary<TData, object>)game.DataDictionary)[TData.MissionValue] + playerShip.GemeraldsCollected * 10), new Vector2(640 -
+                            ((long)((Dictionary<TData, object>)game.DataDictionary)[TData.GemeraldPrice] + playerShip.GemeraldsCollected * 10), new Vector2(640 -
                             font.MeasureString("Success! You Earned " +
-                            ((long)((Dictionary<TData, object>)game.DataDictionary)[TData.MissionValue] + playerShip.GemeraldsCollected * 10)).X / 2, 350), Color.White);
+                            ((long)((Dictionary<TData, object>)game.DataDictionary)[TData.GemeraldPrice] + playerShip.GemeraldsCollected * 10)).X / 2, 350), Color.White);
                         spriteBatch.DrawString(font, "Press Q to continue...", new Vector2(640 -
                             font.MeasureString("Press Q to continue...").X / 2, 350 + GlobalDefs.fontHeight), Color.White);
                     }

@@ -1,3 +1,5 @@
+using System;
+
 namespace StarSwipe
 {
     /// <summary>
@@ -5,8 +7,20 @@ namespace StarSwipe
     /// </summary>
     public enum MainGameStates
     {
-        TitleScreen,
-        PlanetScreen,
+        /// <summary>
+        /// This Sets the game to the title screen
+        /// </summary>
+        TitleScreen = 0,
+        /// <summary>
+        /// This sets the game to the planet's menu, where
+        /// you can shop, trade, or start a mission
+        /// </summary>
+        PlanetScreen = 1,
+        /// <summary>
+        /// This sets the game to the mission screen where space
+        /// cube is played
+        /// </summary>
+        MissionScreen = 2,
         SpaceSturgeon
     };
 }

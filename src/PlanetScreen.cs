@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -1449,7 +1448,7 @@ namespace StarSwipe
           }
 
           break;
-        case ShotTypes.Missle:
+        case ShotTypes.Missile:
           if ((int)dataDictionary[TData.GunCount] > 0)
           {
             showEquips[0] = 1;
@@ -1764,7 +1763,7 @@ namespace StarSwipe
 
       // If missiles are already equipped, the equipped array is rebuilt so it includes the newly
       // bought missile.
-      if (((ShotTypes[])dataDictionary[TData.CurrentWeapons])[0] == ShotTypes.Missle)
+      if (((ShotTypes[])dataDictionary[TData.CurrentWeapons])[0] == ShotTypes.Missile)
       {
         EquipMissiles(maxWeapons);
       }
@@ -1799,7 +1798,7 @@ namespace StarSwipe
       ShotTypes[] newst = new ShotTypes[(int)MathHelper.Min((int)dataDictionary[TData.MissleCount], maxWeapons)];
       for (int i = 0; i < newst.Length; i++)
       {
-        newst[i] = ShotTypes.Missle;
+        newst[i] = ShotTypes.Missile;
       }
 
       dataDictionary[TData.CurrentWeapons] = newst;

@@ -20,7 +20,7 @@ namespace StarSwipe
         List<Shot> shots;
 
         //current type of weapon the player has selected, used to determine the properties of the new shots
-        public ShotTypes CurrentType = ShotTypes.Gun;
+        public ShotTypes CurrentType = ShotTypes.Bullet;
 
         //a property so we can access the shots and cast to the proper enum
         public int CurrentShotType
@@ -72,7 +72,7 @@ namespace StarSwipe
             shots.Add(shot);
             switch (CurrentType)
             {
-                case ShotTypes.Gun:
+                case ShotTypes.Bullet:
                     game.Sound.Play("gunShot");
                     break;
                 case ShotTypes.Laser:
@@ -109,7 +109,7 @@ namespace StarSwipe
                             // still in flight.
                             switch (CurrentType)
                             {
-                                case ShotTypes.Gun:
+                                case ShotTypes.Bullet:
                                     game.Sound.Play("gunHit");
                                     break;
                                 case ShotTypes.Laser:

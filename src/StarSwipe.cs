@@ -102,15 +102,15 @@ namespace StarSwipe
         public StarSwipe()
         {
             dataDictionary = new Dictionary<TData, object>();
-            dataDictionary.Add(TData.difficulty, Difficulty.Medium);
-            dataDictionary.Add(TData.startDifficulty, Difficulty.Medium);
-            dataDictionary.Add(TData.startGemCost, GemeraldAmounts.Extreme);
+            dataDictionary.Add(TData.Difficulty, Difficulty.Medium);
+            dataDictionary.Add(TData.CurrentDifficulty, Difficulty.Medium);
+            dataDictionary.Add(TData.CurrentGemeralds, GemeraldAmounts.Four);
             // Money values are stored as long (10000L) so the (long) unboxing casts in EndGame
             // succeed. An int here would make those casts throw.
-            dataDictionary.Add(TData.levelMoney, 10000L);
-            dataDictionary.Add(TData.timerValue, 30.0f);
-            dataDictionary.Add(TData.weapons, new ShotTypes[] { ShotTypes.basicBullet });
-            dataDictionary.Add(TData.shipType, ShipTypes.Robin);
+            dataDictionary.Add(TData.GemeraldPrice, 10000L);
+            dataDictionary.Add(TData.RoundTimeRemaining, 30.0f);
+            dataDictionary.Add(TData.CurrentWeapons, new ShotTypes[] { ShotTypes.Bullet });
+            dataDictionary.Add(TData.CurrentShip, ShipTypes.Robin);
             // Costs and levels are boxed as int, and readers unbox them with (int). They must stay
             // int and not be widened to long.
             dataDictionary.Add(TData.jumpCost, (int)10);
@@ -119,17 +119,17 @@ namespace StarSwipe
             // Three equal shares of 33.33 give a near-even power split. Each delta starts at zero,
             // so SetGameConditions applies no shift on the first run.
             dataDictionary.Add(TData.weaponPower, 33.33f);
-            dataDictionary.Add(TData.weaponPowerDelta, 0.0f);
+            dataDictionary.Add(TData.WeaponStrengthMax, 0.0f);
             dataDictionary.Add(TData.enginePower, 33.33f);
-            dataDictionary.Add(TData.enginePowerDelta, 0.0f);
+            dataDictionary.Add(TData.EngineStrengthMax, 0.0f);
             dataDictionary.Add(TData.shieldPower, 33.33f);
-            dataDictionary.Add(TData.shieldPowerDelta, 0.0f);
-            dataDictionary.Add(TData.shipColor, ShipColors.orange);
+            dataDictionary.Add(TData.ShieldStrengthMax, 0.0f);
+            dataDictionary.Add(TData.ShipColor, ShipColors.orange);
             dataDictionary.Add(TData.music, true);
             dataDictionary.Add(TData.sound, false);
             dataDictionary.Add(TData.nebula, false);
             dataDictionary.Add(TData.jumpsPurchased, false);
-            dataDictionary.Add(TData.money, 0L);
+            dataDictionary.Add(TData.Cash, 0L);
             dataDictionary.Add(TData.shipLevel, 1);
             dataDictionary.Add(TData.weaponLevel, 0);
             dataDictionary.Add(TData.engineLevel, 0);
@@ -184,16 +184,16 @@ namespace StarSwipe
         /// </summary>
         public void SetGameConditions()
         {
-            playerShip.shipType = (ShipTypes)dataDictionary[TData.shipType];
+            playerShip.shipType = (ShipTypes)dataDictionary[TData.CurrentShip];
             // Fixed start position in world space, rebuilt for every run.
             playerShip.worldPosition = new Vector2(1280.0f, 600.0f);
-            playerShip.SetShipColor((ShipColors)dataDictionary[TData.shipColor]);
+            playerShip.SetShipColor((ShipColors)dataDictionary[TData.ShipColor]);
             // Init runs after type and colour are set and before score, weapons, timer and power
             // are applied.
             playerShip.Init();
             playerShip.Score = (long)dataDictionary[TData.score];
-            playerShip.SetWeapons((ShotTypes[])dataDictionary[TData.weapons]);
-            switch ((Difficulty)dataDictionary[TData.difficulty])
+            playerShip.SetWeapons((ShotTypes[])dataDictionary[TData.CurrentWeapons]);
+            switch ((Difficulty)dataDictionary[TData.Difficulty])
             {
                 case Difficulty.Easy:
                     GlobalDefs.VerticalMoveSpeed = 200.0f;
@@ -218,13 +218,13 @@ namespace StarSwipe
             }
             // The power allocations are applied last, after Init and the timer, so they override
             // any defaults that Init sets.
-            playerShip.SetTimer((float)dataDictionary[TData.timerValue]);
+            playerShip.SetTimer((float)dataDictionary[TData.RoundTimeRemaining]);
             playerShip.UpdateEnginePowerAllocation((float)dataDictionary[TData.enginePower],
-                (float)dataDictionary[TData.enginePowerDelta]);
+                (float)dataDictionary[TData.EngineStrengthMax]);
             playerShip.UpdateShieldPowerAllocation((float)dataDictionary[TData.shieldPower],
-                (float)dataDictionary[TData.shieldPowerDelta]);
+                (float)dataDictionary[TData.ShieldStrengthMax]);
             playerShip.UpdateWeaponPowerAllocation((float)dataDictionary[TData.weaponPower],
-                (float)dataDictionary[TData.weaponPowerDelta]);
+                (float)dataDictionary[TData.WeaponStrengthMax]);
         }
 
         /// <summary>
@@ -244,8 +244,8 @@ namespace StarSwipe
             if (!Failed)
             {
                 gemeraldsCollcted = playerShip.GemeraldsCollected;
-                dataDictionary[TData.money] = (long)dataDictionary[TData.money] +
-                    (long)dataDictionary[TData.levelMoney];
+                dataDictionary[TData.Cash] = (long)dataDictionary[TData.Cash] +
+                    (long)dataDictionary[TData.GemeraldPrice];
             }
             else
             {
@@ -257,11 +257,11 @@ namespace StarSwipe
             dataDictionary[TData.enginePower] = playerShip.EnginePowerAllocation;
             dataDictionary[TData.shieldPower] = playerShip.ShieldPowerAllocation;
             dataDictionary[TData.weaponPower] = playerShip.WeaponPowerAllocation;
-            dataDictionary[TData.money] = (long)dataDictionary[TData.money] + gemeraldsCollcted * 10L;
+            dataDictionary[TData.Cash] = (long)dataDictionary[TData.Cash] + gemeraldsCollcted * 10L;
 
-            // Reads TData.currPlanet, which the constructor does not add. The key must already
+            // Reads TData.CurrentPlanet, which the constructor does not add. The key must already
             // exist by the time this runs, or the lookup throws.
-            planetScreen.SetPlanet((int)dataDictionary[TData.currPlanet]);
+            planetScreen.SetPlanet((int)dataDictionary[TData.CurrentPlanet]);
             mainGameState = MainGameStates.PlanetScreen;
         }
 
@@ -347,7 +347,7 @@ namespace StarSwipe
 
             distanceTraveled = GlobalDefs.AsteroidBlockSpacing;
 
-            currentRunType = RunTypes.StarSwipe;
+            currentRunType = RunTypes.Game;
             running = true;
             Ended = false;
             // Skips the next draw, so a frame is not shown between the state reset and the next
@@ -365,18 +365,18 @@ namespace StarSwipe
             dataDictionary[TData.nebula] = false;
             dataDictionary[TData.jumpsPurchased] = false;
             dataDictionary[TData.score] = 0L;
-            dataDictionary[TData.money] = 0L;
-            dataDictionary[TData.weapons] = new ShotTypes[] { ShotTypes.basicBullet };
-            dataDictionary[TData.shipType] = ShipTypes.Robin;
+            dataDictionary[TData.Cash] = 0L;
+            dataDictionary[TData.CurrentWeapons] = new ShotTypes[] { ShotTypes.Bullet };
+            dataDictionary[TData.CurrentShip] = ShipTypes.Robin;
             dataDictionary[TData.jumpCost] = (int)10;
             dataDictionary[TData.levelCost] = (int)10;
             dataDictionary[TData.weaponPower] = 33.33f;
-            dataDictionary[TData.weaponPowerDelta] = 0.0f;
+            dataDictionary[TData.WeaponStrengthMax] = 0.0f;
             dataDictionary[TData.enginePower] = 33.33f;
-            dataDictionary[TData.enginePowerDelta] = 0.0f;
+            dataDictionary[TData.EngineStrengthMax] = 0.0f;
             dataDictionary[TData.shieldPower] = 33.33f;
-            dataDictionary[TData.shieldPowerDelta] = 0.0f;
-            dataDictionary[TData.shipColor] = ShipColors.orange;
+            dataDictionary[TData.ShieldStrengthMax] = 0.0f;
+            dataDictionary[TData.ShipColor] = ShipColors.orange;
             dataDictionary[TData.shipLevel] = (int)1;
             dataDictionary[TData.weaponLevel] = (int)0;
             dataDictionary[TData.engineLevel] = (int)0;
@@ -449,7 +449,7 @@ namespace StarSwipe
                 case RunTypes.MainGame:
                     UpdateMainGame(gameTime);
                     break;
-                case RunTypes.StarSwipe:
+                case RunTypes.Game:
                     UpdateStarSwipe(gameTime);
                     break;
                 default:
@@ -633,9 +633,9 @@ namespace StarSwipe
         protected void CreateNewAsteroids()
         {
             AsteroidBlock[] asteroidBlocks;
-            // Formations are chosen by startDifficulty, while speed and scoring come from
+            // Formations are chosen by CurrentDifficulty, while speed and scoring come from
             // difficulty, so the two settings can differ.
-            switch ((Difficulty)dataDictionary[TData.startDifficulty])
+            switch ((Difficulty)dataDictionary[TData.CurrentDifficulty])
             {
                 case Difficulty.Easy:
                     asteroidBlocks = asteroidBlocksEasy;
@@ -679,9 +679,9 @@ namespace StarSwipe
                         // Each richness level draws once against two cumulative thresholds: below
                         // the first gives pink, below the second gives blue, and anything else
                         // gives gold.
-                        switch ((GemeraldAmounts)dataDictionary[TData.startGemCost])
+                        switch ((GemeraldAmounts)dataDictionary[TData.CurrentGemeralds])
                         {
-                            case GemeraldAmounts.Weak:
+                            case GemeraldAmounts.One:
                                 if (randValue < GlobalDefs.PinkGemFloatCheap)
                                 {
                                     type = GemeraldTypes.Pink;
@@ -695,7 +695,7 @@ namespace StarSwipe
                                     type = GemeraldTypes.Gold;
                                 }
                                 break;
-                            case GemeraldAmounts.Normal:
+                            case GemeraldAmounts.Two:
                                 if (randValue < GlobalDefs.PinkGemFloatNormal)
                                 {
                                     type = GemeraldTypes.Pink;
@@ -709,7 +709,7 @@ namespace StarSwipe
                                     type = GemeraldTypes.Gold;
                                 }
                                 break;
-                            case GemeraldAmounts.Rich:
+                            case GemeraldAmounts.Three:
                                 if (randValue < GlobalDefs.PinkGemFloatWealthy)
                                 {
                                     type = GemeraldTypes.Pink;
@@ -723,7 +723,7 @@ namespace StarSwipe
                                     type = GemeraldTypes.Gold;
                                 }
                                 break;
-                            case GemeraldAmounts.Extreme:
+                            case GemeraldAmounts.Four:
                                 if (randValue < GlobalDefs.PinkGemFloatExtreme)
                                 {
                                     type = GemeraldTypes.Pink;
@@ -807,7 +807,7 @@ namespace StarSwipe
                 case RunTypes.MainGame:
                     DrawMainGame(gameTime);
                     break;
-                case RunTypes.StarSwipe:
+                case RunTypes.Game:
                     DrawStarSwipe(gameTime);
                     break;
                 default:

@@ -718,7 +718,7 @@ namespace StarSwipe
 
         public void UpdateShieldPowerAllocation(float newAllocation, float newEngineBoost)
         {
-            enginePowerBoost = newEngineBoost;
+            shieldPowerBoost = newEngineBoost;
             shieldPowerAllocation = newAllocation;
 
             // Recharge scales with the shield's share relative to an even three-way split. For

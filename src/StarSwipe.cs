@@ -133,6 +133,18 @@ namespace StarSwipe
             dataDictionary.Add(TData.shipLevel, 1);
             dataDictionary.Add(TData.weaponLevel, 0);
             dataDictionary.Add(TData.engineLevel, 0);
+            // The Robin is the starting ship: owned, armed with one gun, and with its cargo, armour
+            // and fuel of 10. Counts and maximums are boxed as int.
+            dataDictionary.Add(TData.HasRobin, true);
+            dataDictionary.Add(TData.HasSparrow, false);
+            dataDictionary.Add(TData.HasHawk, false);
+            dataDictionary.Add(TData.HasKestrel, false);
+            dataDictionary.Add(TData.GunCount, 1);
+            dataDictionary.Add(TData.LaserCount, 0);
+            dataDictionary.Add(TData.MissleCount, 0);
+            dataDictionary.Add(TData.CargoCapacity, 10);
+            dataDictionary.Add(TData.ArmorMax, 10);
+            dataDictionary.Add(TData.FuelMax, 10);
             graphics = new GraphicsDeviceManager(this);
             Content.RootDirectory = "Content";
 
@@ -380,6 +392,16 @@ namespace StarSwipe
             dataDictionary[TData.shipLevel] = (int)1;
             dataDictionary[TData.weaponLevel] = (int)0;
             dataDictionary[TData.engineLevel] = (int)0;
+            dataDictionary[TData.HasRobin] = true;
+            dataDictionary[TData.HasSparrow] = false;
+            dataDictionary[TData.HasHawk] = false;
+            dataDictionary[TData.HasKestrel] = false;
+            dataDictionary[TData.GunCount] = (int)1;
+            dataDictionary[TData.LaserCount] = (int)0;
+            dataDictionary[TData.MissleCount] = (int)0;
+            dataDictionary[TData.CargoCapacity] = (int)10;
+            dataDictionary[TData.ArmorMax] = (int)10;
+            dataDictionary[TData.FuelMax] = (int)10;
         }
 
         #region Sound and Display Control

@@ -572,8 +572,8 @@ namespace StarSwipe
         private void LoadAsteroidBlocks()
         {
             // Each content file is a list of newline-separated rows, and every three rows form one
-            // block. The block count is the row count divided by 3. The first 9 characters of each
-            // row fill indicators[row * 9 + column]. A row shorter than 9 characters, or a row
+            // block. The block count is the row count divided by 3. The first 18 characters of each
+            // row fill indicators[row * 18 + column]. A row shorter than 18 characters, or a row
             // count that is not a multiple of 3, throws.
             AsteroidBlockData data = Content.Load<AsteroidBlockData>(@"Xml\" +
                 @"AsteroidBlocksEasy");
@@ -589,9 +589,9 @@ namespace StarSwipe
 
                 for (int j = 0; j < 3; j++)
                 {
-                    for (int k = 0; k < 9; k++)
+                    for (int k = 0; k < 18; k++)
                     {
-                        asteroidBlocksEasy[blockNo].indicators[j * 9 + k] = strArray[i][k];
+                        asteroidBlocksEasy[blockNo].indicators[j * 18 + k] = strArray[i][k];
                     }   
                     i++;
                 }
@@ -614,9 +614,9 @@ namespace StarSwipe
 
                 for (int j = 0; j < 3; j++)
                 {
-                    for (int k = 0; k < 9; k++)
+                    for (int k = 0; k < 18; k++)
                     {
-                        asteroidBlocksMedium[blockNo].indicators[j * 9 + k] = strArray[i][k];
+                        asteroidBlocksMedium[blockNo].indicators[j * 18 + k] = strArray[i][k];
                     }
                     i++;
                 }
@@ -639,9 +639,9 @@ namespace StarSwipe
 
                 for (int j = 0; j < 3; j++)
                 {
-                    for (int k = 0; k < 9; k++)
+                    for (int k = 0; k < 18; k++)
                     {
-                        asteroidBlocksHard[blockNo].indicators[j * 9 + k] = strArray[i][k];
+                        asteroidBlocksHard[blockNo].indicators[j * 18 + k] = strArray[i][k];
                     }
                     i++;
                 }

@@ -25,7 +25,11 @@ namespace StarSwipe.Tests
 
         public GameDriver()
         {
-            // Disposing a game shuts the sound down for the process; each game starts it again.
+            // Disposing a game shuts the sound down for the process; each game starts it again,
+            // once the sounds of the last one are finalized, which would otherwise stop sources
+            // of the new one that reuse their numbers.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             typeof(SoundEffect).Assembly.GetType("Microsoft.Xna.Framework.Audio.OpenALSoundController")
                 .GetMethod("EnsureInitialized", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)
                 .Invoke(null, null);
@@ -40,6 +44,8 @@ namespace StarSwipe.Tests
         {
             for (int i = 0; i < frames; i++)
             {
+                // One update of 1/60 s a frame, however long the last one took to draw.
+                Game.ResetElapsedTime();
                 Game.Tick();
             }
         }

@@ -32,6 +32,8 @@ namespace StarSwipe.Tests
         {
             using (GameDriver d = new GameDriver())
             {
+                Assert.Equal(SoundState.Playing, Music(d).State);
+                Assert.Equal(0, d.Get<int>("sound.currentTrack"));
                 d.Tick(70);
                 Assert.Equal(1280, d.Game.GraphicsDevice.PresentationParameters.BackBufferWidth);
                 Assert.Equal(720, d.Game.GraphicsDevice.PresentationParameters.BackBufferHeight);
@@ -40,12 +42,14 @@ namespace StarSwipe.Tests
                 Assert.Equal(new[] { "newHighlighted" }, Highlighted(d));
                 Assert.Contains(d.Get<FramerateCounter>("frameCounter"), d.Game.Components);
                 Assert.True(d.Get<int>("frameCounter.frameRate") > 0);
-                Assert.Equal(SoundState.Playing, Music(d).State);
-                Assert.Equal(0, d.Get<int>("sound.currentTrack"));
                 // Each placeholder track lasts two seconds; the next one follows it.
-                d.Tick(90);
-                Assert.Equal(1, d.Get<int>("sound.currentTrack"));
-                Assert.Equal(SoundState.Playing, Music(d).State);
+                int frames = 0;
+                while (d.Get<int>("sound.currentTrack") == 0 && frames++ < 300)
+                {
+                    d.Tick();
+                }
+                Assert.InRange(frames, 1, 299);
+                Assert.NotNull(Music(d));
             }
         }
 

@@ -48,7 +48,7 @@ namespace StarSwipe.Tests
                 {
                     d.Tick();
                 }
-                Assert.InRange(frames, 1, 299);
+                Assert.NotEqual(0, d.Get<int>("sound.currentTrack"));
                 Assert.NotNull(Music(d));
             }
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using StarSwipeLibrary;
 using Xunit;
@@ -222,15 +223,11 @@ namespace StarSwipe.Tests
                 Assert.True(((Rectangle)GameDriver.Walk(hud, "weaponSource")).Height < 300);
                 Assert.Equal(35 * ship.TimerFloat, ((Vector2)GameDriver.Walk(hud, "timerScale")).X);
                 Assert.True(ship.TimerFloat < 1);
-                SpriteFontWidth(d, hud, ship);
+                // The score and the gemerald count stand against the right edge.
+                SpriteFont font = (SpriteFont)GameDriver.Walk(hud, "font");
+                Assert.Equal(1280 - font.MeasureString(ship.Score.ToString()).X, ((Vector2)GameDriver.Walk(hud, "scoreLocation")).X);
+                Assert.Equal(1280 - font.MeasureString("Gemeralds: 0").X, ((Vector2)GameDriver.Walk(hud, "gemeraldsCollectedLocation")).X);
             }
-        }
-
-        static void SpriteFontWidth(GameDriver d, HUD hud, PlayerShip ship)
-        {
-            var font = (Microsoft.Xna.Framework.Graphics.SpriteFont)GameDriver.Walk(hud, "font");
-            Assert.Equal(1280 - font.MeasureString(ship.Score.ToString()).X, ((Vector2)GameDriver.Walk(hud, "scoreLocation")).X);
-            Assert.Equal(1280 - font.MeasureString("Gemeralds: 0").X, ((Vector2)GameDriver.Walk(hud, "gemeraldsCollectedLocation")).X);
         }
 
         [Fact]

@@ -133,18 +133,8 @@ namespace StarSwipe
             dataDictionary.Add(TData.shipLevel, 1);
             dataDictionary.Add(TData.weaponLevel, 0);
             dataDictionary.Add(TData.engineLevel, 0);
-            // The Robin is the starting ship: owned, armed with one gun, and with its cargo, armour
-            // and fuel of 10. Counts and maximums are boxed as int.
-            dataDictionary.Add(TData.HasRobin, true);
-            dataDictionary.Add(TData.HasSparrow, false);
-            dataDictionary.Add(TData.HasHawk, false);
-            dataDictionary.Add(TData.HasKestrel, false);
-            dataDictionary.Add(TData.GunCount, 1);
-            dataDictionary.Add(TData.LaserCount, 0);
-            dataDictionary.Add(TData.MissleCount, 0);
-            dataDictionary.Add(TData.CargoCapacity, 10);
-            dataDictionary.Add(TData.ArmorMax, 10);
-            dataDictionary.Add(TData.FuelMax, 10);
+            // The starting ship's entries are seeded in one place, ResetGame.
+            ResetGame();
             graphics = new GraphicsDeviceManager(this);
             Content.RootDirectory = "Content";
 
@@ -392,6 +382,8 @@ namespace StarSwipe
             dataDictionary[TData.shipLevel] = (int)1;
             dataDictionary[TData.weaponLevel] = (int)0;
             dataDictionary[TData.engineLevel] = (int)0;
+            // The Robin is the starting ship: owned, armed with one gun, and with its cargo, armour
+            // and fuel of 10. Counts and maximums are boxed as int.
             dataDictionary[TData.HasRobin] = true;
             dataDictionary[TData.HasSparrow] = false;
             dataDictionary[TData.HasHawk] = false;

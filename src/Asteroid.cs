@@ -394,8 +394,8 @@ namespace StarSwipe
             // Built from worldPosition as it stands, so set the position before calling Initialize
             // if the first matrix matters.
             transformMatrix =
-                Matrix.CreateScale(scale) *
                 Matrix.CreateTranslation(-origin) *
+                Matrix.CreateScale(scale) *
                 Matrix.CreateRotationZ(rotation) *
                 Matrix.CreateTranslation(new Vector3(worldPosition, 0.0f));
 
@@ -576,10 +576,8 @@ namespace StarSwipe
                 visible = true;
             }
 
-            // Origin is subtracted before scaling here, while Initialize scales before
-            // subtracting, so the first-frame matrix differs from every later one. The bounding
-            // rectangle built from this matrix is what collision code sees, so keep both orders in
-            // mind when changing either.
+            // Origin is subtracted before scaling, as in Initialize and as the sprite is drawn. The
+            // bounding rectangle built from this matrix is what collision code sees.
             transformMatrix =
                 Matrix.CreateTranslation(-origin) *
                 Matrix.CreateScale(scale) *

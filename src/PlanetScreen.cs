@@ -764,6 +764,7 @@ namespace StarSwipe
           // The mission list always opens with its first row highlighted.
           case MainMenuSelections.MissionHub:
             currentMenuSection = MenuSection.MisionMenu;
+            Array.Clear(destinationPlanetHighlighted, 0, destinationPlanetHighlighted.Length);
             SetMissionMenuHighlight(0);
             break;
         }
@@ -1607,15 +1608,31 @@ namespace StarSwipe
           }
           break;
       }
+
+      // On the other ships too, a highlight on a hidden Buy button goes back to the thumbnail.
+      if (!showBuys[0] && weaponMenuSelection == WeaponSubMenuSelections.BuyGuns)
+      {
+        SetWeaponSubmenuHighlight(WeaponSubMenuSelections.Guns);
+      }
+      if (!showBuys[1] && weaponMenuSelection == WeaponSubMenuSelections.BuyLasers)
+      {
+        SetWeaponSubmenuHighlight(WeaponSubMenuSelections.Lasers);
+      }
+      if (!showBuys[2] && weaponMenuSelection == WeaponSubMenuSelections.BuyMissiles)
+      {
+        SetWeaponSubmenuHighlight(WeaponSubMenuSelections.Missiles);
+      }
     }
 
     private void BuyAndSelectRobin()
     {
-      // Selecting the Robin costs nothing and only changes CurrentShip. The armour, cargo and fuel
-      // maximums keep their current values.
+      // Selecting the Robin costs nothing and sets armour, cargo and fuel maximums back to 10.
       if ((ShipTypes)dataDictionary[TData.CurrentShip] != ShipTypes.Robin)
       {
         dataDictionary[TData.CurrentShip] = ShipTypes.Robin;
+        dataDictionary[TData.ArmorMax] = 10;
+        dataDictionary[TData.CargoCapacity] = 10;
+        dataDictionary[TData.FuelMax] = 10;
       }
     }
 

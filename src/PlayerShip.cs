@@ -323,6 +323,7 @@ namespace StarSwipe
             weaponPower = weaponMax;
             weaponFloat = 1;
             weaponPowerRecharge = weaponPowerRechargeDefault;
+            shieldRechargeRate = shieldRechargeDefault;
 
             gemeraldsCollected = 0;
         }
@@ -331,6 +332,7 @@ namespace StarSwipe
         {
             weaponTypes = types;
             weaponLocations = new Vector2[types.Length];
+            nextWeapon = 0;
             
             shotdelay = new float[3];
             

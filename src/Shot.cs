@@ -148,6 +148,14 @@ namespace StarSwipe
         private ShotTypes type;
 
         /// <summary>
+        /// Gets the type of shot.
+        /// </summary>
+        public ShotTypes Type
+        {
+            get { return type; }
+        }
+
+        /// <summary>
         /// The rectangle used for collision detection between the shot and game objects.
         /// </summary>
         private Rectangle worldRectangle;
@@ -373,8 +381,8 @@ namespace StarSwipe
                            Matrix.CreateScale(missileExplosionScale) *
                            Matrix.CreateTranslation(new Vector3(worldPosition, 0f));
 
-                        // Update the world rectangle.
-                        Utility.CalculateBoundingRectangle(localRectangle, localTransform);
+                        // Update the world rectangle, so the broad-phase box covers the blast.
+                        worldRectangle = Utility.CalculateBoundingRectangle(localRectangle, localTransform);
                     }
                     else // Not exploded.
                     {

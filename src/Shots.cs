@@ -104,10 +104,8 @@ namespace StarSwipe
                         //asteroid hit
                         if (saved == 1)
                         {
-                            // The hit sound follows the weapon selected now, not the one the shot
-                            // was fired with, so switching weapons changes the sound of shots
-                            // still in flight.
-                            switch (CurrentType)
+                            // The hit sound follows the weapon the shot was fired with.
+                            switch (shots[i].Type)
                             {
                                 case ShotTypes.Bullet:
                                     game.Sound.Play("gunHit");

@@ -109,6 +109,9 @@ namespace StarSwipe.Tests
                 Assert.True(Planet<bool[]>(d, "destinationPlanetHighlighted")[4]);
                 d.Press(Keys.Down);
                 Assert.Equal(new[] { true, false, false, false, false }, Planet<bool[]>(d, "destinationPlanetHighlighted"));
+                // Left on the second row, the board opens again on the first row alone.
+                d.Press(Keys.Down, Keys.Q, Keys.Enter);
+                Assert.Equal(new[] { true, false, false, false, false }, Planet<bool[]>(d, "destinationPlanetHighlighted"));
 
                 // A cargo above the capacity is refused.
                 int[] cargo = Planet<int[]>(d, "destinationCargo");
@@ -174,6 +177,9 @@ namespace StarSwipe.Tests
                 d.Press(Keys.Up, Keys.Enter);
                 Assert.Equal(ShipTypes.Robin, d[TData.CurrentShip]);
                 Assert.Equal(50000L, d[TData.Cash]);
+                Assert.Equal(10, d[TData.CargoCapacity]);
+                Assert.Equal(10, d[TData.ArmorMax]);
+                Assert.Equal(10, d[TData.FuelMax]);
 
                 d.Press(Keys.Q);
                 Assert.Equal(MenuSection.MainMenu, Planet<MenuSection>(d, "currentMenuSection"));

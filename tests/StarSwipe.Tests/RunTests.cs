@@ -168,6 +168,23 @@ namespace StarSwipe.Tests
                 d.Tick(40);
                 Assert.Equal(60, Life(big), 0);
                 Assert.DoesNotContain(small, Asteroids(d));
+
+                // The blast, wider than the missile, reaches a small rock beside the one it hits.
+                Asteroids(d).Clear();
+                Asteroid hit = AddAsteroid(d, AsteroidTypes.Small, new Vector2(ship.worldPosition.X, 410));
+                Asteroid beside = AddAsteroid(d, AsteroidTypes.Small, new Vector2(ship.worldPosition.X + 20, 410));
+                d.Hold(Keys.Space, 1);
+                d.Tick(40);
+                Assert.DoesNotContain(hit, Asteroids(d));
+                Assert.DoesNotContain(beside, Asteroids(d));
+
+                // Two guns, the first of them fired, then a single laser: the laser fires next.
+                ship.SetWeapons(new[] { ShotTypes.Bullet, ShotTypes.Bullet });
+                GameDriver.Set(ship, "weaponPower", 10f);
+                d.Hold(Keys.Space, 1);
+                ship.SetWeapons(new[] { ShotTypes.Laser });
+                d.Hold(Keys.Space, 1);
+                Assert.Equal(ShotTypes.Laser, shots.Last().Type);
             }
         }
 

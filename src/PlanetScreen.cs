@@ -1497,12 +1497,6 @@ namespace StarSwipe
           else
           {
             showBuys[0] = false;
-            // In the Robin branch, a highlight on a Buy button that is now hidden is moved back to
-            // that weapon's thumbnail.
-            if (weaponMenuSelection == WeaponSubMenuSelections.BuyGuns)
-            {
-              SetWeaponSubmenuHighlight(WeaponSubMenuSelections.Guns);
-            }
           }
           if ((int)dataDictionary[TData.LaserCount] < GlobalDefs.RobinMaxWeapons)
           {
@@ -1511,10 +1505,6 @@ namespace StarSwipe
           else
           {
             showBuys[1] = false;
-            if (weaponMenuSelection == WeaponSubMenuSelections.BuyLasers)
-            {
-              SetWeaponSubmenuHighlight(WeaponSubMenuSelections.Lasers);
-            }
           }
           if ((int)dataDictionary[TData.MissleCount] < GlobalDefs.RobinMaxWeapons)
           {
@@ -1523,10 +1513,6 @@ namespace StarSwipe
           else
           {
             showBuys[2] = false;
-            if (weaponMenuSelection == WeaponSubMenuSelections.BuyMissiles)
-            {
-              SetWeaponSubmenuHighlight(WeaponSubMenuSelections.Missiles);
-            }
           }
           break;
         case ShipTypes.Sparrow:
@@ -1609,7 +1595,8 @@ namespace StarSwipe
           break;
       }
 
-      // On the other ships too, a highlight on a hidden Buy button goes back to the thumbnail.
+      // On every ship, a highlight on a Buy button that is now hidden is moved back to that
+      // weapon's thumbnail.
       if (!showBuys[0] && weaponMenuSelection == WeaponSubMenuSelections.BuyGuns)
       {
         SetWeaponSubmenuHighlight(WeaponSubMenuSelections.Guns);

@@ -61,16 +61,16 @@ namespace StarSwipe
             {
                 for (int i = 0; i < asteroids.Count; i++)
                 {
-                    short destroyed = asteroids[i].Update(gameTime);
+                    short status = asteroids[i].Update(gameTime);
 
                     // Zero means the asteroid lives on. A positive value scores it, and only
                     // exactly 1 also splits it and drops gems; any nonzero value removes it.
-                    if (destroyed != 0)
+                    if (status != 0)
                     {
-                        if (destroyed >= 1)
+                        if (status >= 1)
                         {
                             playerShip.AddScore(asteroids[i].ScoreValue);
-                            if (destroyed == 1)
+                            if (status == 1)
                             {
                                 CreateNewAsteroids(asteroids[i]);
                                 // Fragments and gems are made before RemoveAt because they read
@@ -96,8 +96,8 @@ namespace StarSwipe
             Vector2 vectorChange = new Vector2((float)random.NextDouble(), (float)random.NextDouble());
             vectorChange.Normalize();
             // NextDouble is below 1.0, so this gives 1 to 5 fragments.
-            int rand = (int)Math.Floor(random.NextDouble() * 4.99) + 1;
-            for (int i = 0; i < rand; i++)
+            int fragmentCount = (int)Math.Floor(random.NextDouble() * 4.99) + 1;
+            for (int i = 0; i < fragmentCount; i++)
             {
                 Asteroid newA = new Asteroid();
                 // Picks a type index 0..4, so AsteroidTypes needs at least five values.
@@ -106,7 +106,7 @@ namespace StarSwipe
                 newA.SetWorldPosition(ast.GetWorldPosition());
                 // Fragments fly out evenly spaced: with 4 the headings are 0, 90, 180 and 270
                 // degrees from the random start direction.
-                Vector2 delta = Vector2.Transform(vectorChange, Matrix.CreateRotationZ((float)Math.PI * 2.0f * ((float)i / (float)rand)));
+                Vector2 delta = Vector2.Transform(vectorChange, Matrix.CreateRotationZ((float)Math.PI * 2.0f * ((float)i / (float)fragmentCount)));
                 delta.Normalize();
                 newA.SetMovementDelta(delta);
                 newA.SetSpawned();

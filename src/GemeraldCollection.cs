@@ -94,8 +94,8 @@ namespace StarSwipe
             vectorChange.Normalize();
             // NextDouble is below 1.0, so the product stays under 2.99 and the floor is 0..2,
             // giving 1 to 3 gemeralds per burst.
-            int rand = (int)Math.Floor(random.NextDouble() * 2.99) + 1;
-            for (int i = 0; i < rand; i++)
+            int gemeraldCount = (int)Math.Floor(random.NextDouble() * 2.99) + 1;
+            for (int i = 0; i < gemeraldCount; i++)
             {
                 //random double to determin which gemerald
                 double chance = random.NextDouble();
@@ -167,7 +167,7 @@ namespace StarSwipe
                 //create a new gemeral with the decided type
                 Gemerald newG = new Gemerald(type);
                 //set its world position
-                Vector2 delta = Vector2.Transform(vectorChange, Matrix.CreateRotationZ((float)Math.PI * 2.0f * ((float)i / (float)rand)));
+                Vector2 delta = Vector2.Transform(vectorChange, Matrix.CreateRotationZ((float)Math.PI * 2.0f * ((float)i / (float)gemeraldCount)));
                 delta.Normalize();
                 // Each gem is placed 25 world units from the break point.
                 delta *= 25;

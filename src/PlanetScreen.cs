@@ -352,20 +352,20 @@ namespace StarSwipe
 
       for (int i = 0; i < 5; i++)
       {
-        bool foundplanet = true;
-        while (foundplanet == true)
+        bool searching = true;
+        while (searching == true)
         {
           // Picks a whole number from 0 to 7, because Floor of a value below 7.99 never reaches 8.
           // The loop retries until it finds a planet that is neither the current one nor already
           // chosen. With eight planets and one excluded, seven candidates remain, so five distinct
           // destinations can always be found. This relies on the planet argument being a valid
           // index from 0 to 7.
-          int planetstotry = (int)Math.Floor(rand.NextDouble() * 7.99);
+          int planetToTry = (int)Math.Floor(rand.NextDouble() * 7.99);
 
-          if (!planets.Contains((Planets)planetstotry) && planetstotry != planet)
+          if (!planets.Contains((Planets)planetToTry) && planetToTry != planet)
           {
-            planets.Add((Planets)planetstotry);
-            foundplanet = false;
+            planets.Add((Planets)planetToTry);
+            searching = false;
           }
         }
       }
@@ -1777,35 +1777,35 @@ namespace StarSwipe
     {
       // The length is the smaller of the owned count and the ship's limit. For example, owning 5
       // guns with a limit of 3 equips 3. An owned count of zero gives an empty array.
-      ShotTypes[] newst = new ShotTypes[(int)MathHelper.Min((int)dataDictionary[TData.GunCount], maxWeapons)];
-      for (int i = 0; i < newst.Length; i++)
+      ShotTypes[] newWeapons = new ShotTypes[(int)MathHelper.Min((int)dataDictionary[TData.GunCount], maxWeapons)];
+      for (int i = 0; i < newWeapons.Length; i++)
       {
-        newst[i] = ShotTypes.Bullet;
+        newWeapons[i] = ShotTypes.Bullet;
       }
 
-      dataDictionary[TData.CurrentWeapons] = newst;
+      dataDictionary[TData.CurrentWeapons] = newWeapons;
     }
 
     private void EquipLasers(int maxWeapons)
     {
-      ShotTypes[] newst = new ShotTypes[(int)MathHelper.Min((int)dataDictionary[TData.LaserCount], maxWeapons)];
-      for (int i = 0; i < newst.Length; i++)
+      ShotTypes[] newWeapons = new ShotTypes[(int)MathHelper.Min((int)dataDictionary[TData.LaserCount], maxWeapons)];
+      for (int i = 0; i < newWeapons.Length; i++)
       {
-        newst[i] = ShotTypes.Laser;
+        newWeapons[i] = ShotTypes.Laser;
       }
 
-      dataDictionary[TData.CurrentWeapons] = newst;
+      dataDictionary[TData.CurrentWeapons] = newWeapons;
     }
 
     private void EquipMissiles(int maxWeapons)
     {
-      ShotTypes[] newst = new ShotTypes[(int)MathHelper.Min((int)dataDictionary[TData.MissleCount], maxWeapons)];
-      for (int i = 0; i < newst.Length; i++)
+      ShotTypes[] newWeapons = new ShotTypes[(int)MathHelper.Min((int)dataDictionary[TData.MissleCount], maxWeapons)];
+      for (int i = 0; i < newWeapons.Length; i++)
       {
-        newst[i] = ShotTypes.Missile;
+        newWeapons[i] = ShotTypes.Missile;
       }
 
-      dataDictionary[TData.CurrentWeapons] = newst;
+      dataDictionary[TData.CurrentWeapons] = newWeapons;
     }
 
     public void Draw(SpriteBatch sb)
@@ -1828,13 +1828,13 @@ namespace StarSwipe
           sb.Draw(shopMenu, shopMenuDestination, Color.White);
           sb.Draw(shopMenuHighlights, shopMenuHighlightDest, shopMenuHighlightSource, Color.White);
 
-          long tc = (long)dataDictionary[TData.Cash];
+          long cash = (long)dataDictionary[TData.Cash];
           // The "##,#" format prints 1234567 as "1,234,567" but prints zero as an empty string, so
           // zero is replaced with an explicit "0".
-          string cs = "Cash: " + tc.ToString("##,#");
-          if (tc == 0)
-            cs = "Cash: 0";
-          sb.DrawString(font, cs, new Vector2(shopMenuDestination.Location.X + shopMenuDestination.Width / 2f - font.MeasureString(cs).X / 2, shopMenuDestination.Y + 600), Color.White);
+          string cashString = "Cash: " + cash.ToString("##,#");
+          if (cash == 0)
+            cashString = "Cash: 0";
+          sb.DrawString(font, cashString, new Vector2(shopMenuDestination.Location.X + shopMenuDestination.Width / 2f - font.MeasureString(cashString).X / 2, shopMenuDestination.Y + 600), Color.White);
 
           // The white highlight is drawn only inside a submenu. It goes before the submenu so that
           // thumbnails and text are drawn over it.

@@ -718,9 +718,9 @@ namespace StarSwipe
             }
         }
 
-        public void UpdateShieldPowerAllocation(float newAllocation, float newEngineBoost)
+        public void UpdateShieldPowerAllocation(float newAllocation, float newShieldBoost)
         {
-            shieldPowerBoost = newEngineBoost;
+            shieldPowerBoost = newShieldBoost;
             shieldPowerAllocation = newAllocation;
 
             // Recharge scales with the shield's share relative to an even three-way split. For

@@ -97,12 +97,12 @@ namespace StarSwipe
                     // From how the result is used: above zero means the shot is still alive, and
                     // exactly 1 means it hit on this frame; below zero means it is finished and is
                     // removed.
-                    short saved = shots[i].Update(gameTime, asteroids);
+                    short status = shots[i].Update(gameTime, asteroids);
 
-                    if (saved > 0)
+                    if (status > 0)
                     {
                         //asteroid hit
-                        if (saved == 1)
+                        if (status == 1)
                         {
                             // The hit sound follows the weapon the shot was fired with.
                             switch (shots[i].Type)
@@ -122,7 +122,7 @@ namespace StarSwipe
                         }
                     }
                     //no hit, just missed, were going to remove it
-                    else if (saved < 0)
+                    else if (status < 0)
                     {
                         // Stepping i back keeps the shot that moved into slot i from being
                         // skipped.

@@ -23,7 +23,7 @@ namespace StarSwipeLibrary
         float EnginePowerBoost { get; }
 
         void AddScore(int toAdd);
-        void UpdateShieldPowerAllocation(float newAllocation, float newEngineBoost);
+        void UpdateShieldPowerAllocation(float newAllocation, float newShieldBoost);
         void UpdateWeaponPowerAllocation(float newAllocation, float newWeaponBoost);
         void UpdateEnginePowerAllocation(float newAllocation, float newEnginePowerBoost);
     }

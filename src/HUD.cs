@@ -405,12 +405,11 @@ namespace StarSwipe
                     else
                     {
                         // The reward shown is the mission value plus 10 per gemerald collected.
-                        // DataDictionary must be a Dictionary keyed by TData that holds a long
-                        // under GemeraldPrice, or the casts throw.
+                        // GemeraldPrice must hold a long, or the casts throw.
                         spriteBatch.DrawString(font, "Success! You Earned " + 
-                            ((long)((Dictionary<TData, object>)game.DataDictionary)[TData.GemeraldPrice] + playerShip.GemeraldsCollected * 10), new Vector2(640 -
+                            ((long)game.DataDictionary[TData.GemeraldPrice] + playerShip.GemeraldsCollected * 10), new Vector2(640 -
                             font.MeasureString("Success! You Earned " +
-                            ((long)((Dictionary<TData, object>)game.DataDictionary)[TData.GemeraldPrice] + playerShip.GemeraldsCollected * 10)).X / 2, 350), Color.White);
+                            ((long)game.DataDictionary[TData.GemeraldPrice] + playerShip.GemeraldsCollected * 10)).X / 2, 350), Color.White);
                         spriteBatch.DrawString(font, "Press Q to continue...", new Vector2(640 -
                             font.MeasureString("Press Q to continue...").X / 2, 350 + GlobalDefs.fontHeight), Color.White);
                     }

@@ -209,19 +209,19 @@ namespace StarSwipe
 
       // Scales the thumbnail to 60 px wide and keeps its aspect ratio. For example, a 120x90
       // texture gives 90 / 2 = 45 px high.
-      robinThumbDest = new Rectangle(0, 0, 60, (int)((float)robinThumb.Height / ((float)robinThumb.Width / 60.0f)));
-      sparrowThumbDest = new Rectangle(0, 0, 60, (int)((float)sparrowThumb.Height / ((float)sparrowThumb.Width / 60.0f)));
-      hawkThumbDest = new Rectangle(0, 0, 60, (int)((float)hawkThumb.Height / ((float)hawkThumb.Width / 60.0f)));
-      kestrelThumbDest = new Rectangle(0, 0, 60, (int)((float)kestrelThumb.Height / ((float)kestrelThumb.Width / 60.0f)));
+      robinThumbDest = new Rectangle(0, 0, 60, (int)(robinThumb.Height / (robinThumb.Width / 60.0f)));
+      sparrowThumbDest = new Rectangle(0, 0, 60, (int)(sparrowThumb.Height / (sparrowThumb.Width / 60.0f)));
+      hawkThumbDest = new Rectangle(0, 0, 60, (int)(hawkThumb.Height / (hawkThumb.Width / 60.0f)));
+      kestrelThumbDest = new Rectangle(0, 0, 60, (int)(kestrelThumb.Height / (kestrelThumb.Width / 60.0f)));
 
       gunThumb = cont.Load<Texture2D>("Textures\\GunThumbnail");
       laserThumb = cont.Load<Texture2D>("Textures\\LaserThumbnail");
       missileThumb = cont.Load<Texture2D>("Textures\\MissileThumbnail");
 
       // Weapon thumbnails are scaled to 80 px wide with the same aspect-ratio rule.
-      gunThumbDest = new Rectangle(0, 0, 80, (int)((float)gunThumb.Height / ((float)gunThumb.Width / 80.0f)));
-      laserThumbDest = new Rectangle(0, 0, 80, (int)((float)laserThumb.Height / ((float)laserThumb.Width / 80.0f)));
-      missileThumbDest = new Rectangle(0, 0, 80, (int)((float)missileThumb.Height / ((float)missileThumb.Width / 80.0f)));
+      gunThumbDest = new Rectangle(0, 0, 80, (int)(gunThumb.Height / (gunThumb.Width / 80.0f)));
+      laserThumbDest = new Rectangle(0, 0, 80, (int)(laserThumb.Height / (laserThumb.Width / 80.0f)));
+      missileThumbDest = new Rectangle(0, 0, 80, (int)(missileThumb.Height / (missileThumb.Width / 80.0f)));
 
       showBuys = new bool[3];
       showEquips = new short[3];
@@ -231,9 +231,9 @@ namespace StarSwipe
       shieldUpgradeThumb = cont.Load<Texture2D>("Textures\\ShieldUpgradeThumbnail");
 
       // Upgrade thumbnails are scaled to 80 px wide with the same aspect-ratio rule.
-      engineUpgradeDest = new Rectangle(0, 0, 80, (int)((float)engineUpgradeThumb.Height / ((float)engineUpgradeThumb.Width / 80.0f)));
-      weaponUpgradeDest = new Rectangle(0, 0, 80, (int)((float)weaponUpgradeThumb.Height / ((float)weaponUpgradeThumb.Width / 80.0f)));
-      shieldUpgradeDest = new Rectangle(0, 0, 80, (int)((float)shieldUpgradeThumb.Height / ((float)shieldUpgradeThumb.Width / 80.0f)));
+      engineUpgradeDest = new Rectangle(0, 0, 80, (int)(engineUpgradeThumb.Height / (engineUpgradeThumb.Width / 80.0f)));
+      weaponUpgradeDest = new Rectangle(0, 0, 80, (int)(weaponUpgradeThumb.Height / (weaponUpgradeThumb.Width / 80.0f)));
+      shieldUpgradeDest = new Rectangle(0, 0, 80, (int)(shieldUpgradeThumb.Height / (shieldUpgradeThumb.Width / 80.0f)));
 
 
       blankMenuTexture = cont.Load<Texture2D>("Menus\\BlankPlanetMenu");
@@ -1733,7 +1733,7 @@ namespace StarSwipe
 
       // If guns are already equipped, the equipped array is rebuilt so it includes the newly
       // bought gun.
-      if ((int)((ShotTypes[])dataDictionary[TData.CurrentWeapons])[0] == (int)ShotTypes.Bullet)
+      if (((ShotTypes[])dataDictionary[TData.CurrentWeapons])[0] == ShotTypes.Bullet)
       {
         EquipGuns(maxWeapons);
       }
@@ -1777,7 +1777,7 @@ namespace StarSwipe
     {
       // The length is the smaller of the owned count and the ship's limit. For example, owning 5
       // guns with a limit of 3 equips 3. An owned count of zero gives an empty array.
-      ShotTypes[] newWeapons = new ShotTypes[(int)MathHelper.Min((int)dataDictionary[TData.GunCount], maxWeapons)];
+      ShotTypes[] newWeapons = new ShotTypes[MathHelper.Min((int)dataDictionary[TData.GunCount], maxWeapons)];
       for (int i = 0; i < newWeapons.Length; i++)
       {
         newWeapons[i] = ShotTypes.Bullet;
@@ -1788,7 +1788,7 @@ namespace StarSwipe
 
     private void EquipLasers(int maxWeapons)
     {
-      ShotTypes[] newWeapons = new ShotTypes[(int)MathHelper.Min((int)dataDictionary[TData.LaserCount], maxWeapons)];
+      ShotTypes[] newWeapons = new ShotTypes[MathHelper.Min((int)dataDictionary[TData.LaserCount], maxWeapons)];
       for (int i = 0; i < newWeapons.Length; i++)
       {
         newWeapons[i] = ShotTypes.Laser;
@@ -1799,7 +1799,7 @@ namespace StarSwipe
 
     private void EquipMissiles(int maxWeapons)
     {
-      ShotTypes[] newWeapons = new ShotTypes[(int)MathHelper.Min((int)dataDictionary[TData.MissleCount], maxWeapons)];
+      ShotTypes[] newWeapons = new ShotTypes[MathHelper.Min((int)dataDictionary[TData.MissleCount], maxWeapons)];
       for (int i = 0; i < newWeapons.Length; i++)
       {
         newWeapons[i] = ShotTypes.Missile;
@@ -1886,7 +1886,7 @@ namespace StarSwipe
     private void DrawMissionsSubMenu(SpriteBatch sb)
     {
       sb.Draw(blankMenuTexture, blankMenuDestination, Color.White);
-      sb.DrawString(font, "MISSIONS", new Vector2(blankMenuDestination.X + (blankMenuDestination.Width - font.MeasureString("MISSIONS").X) / 2, (float)blankMenuDestination.Y + 50), Color.White);
+      sb.DrawString(font, "MISSIONS", new Vector2(blankMenuDestination.X + (blankMenuDestination.Width - font.MeasureString("MISSIONS").X) / 2, blankMenuDestination.Y + 50), Color.White);
       // The mission highlight is drawn before the list text, so the highlighted name appears in
       // black on top of it.
       sb.Draw(whiteTexture, highlightRectangleDestination, highlightRectangleSource, Color.White);
@@ -1899,33 +1899,33 @@ namespace StarSwipe
         if (destinationPlanetHighlighted[i])
         {
           currentHighlightIndex = i;
-          sb.DrawString(font, destinationPlanets[i].ToString(), new Vector2((float)(blankMenuDestination.X + 50), blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * i), Color.Black);
+          sb.DrawString(font, destinationPlanets[i].ToString(), new Vector2(blankMenuDestination.X + 50, blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * i), Color.Black);
         }
         else
         {
-          sb.DrawString(font, destinationPlanets[i].ToString(), new Vector2((float)(blankMenuDestination.X + 50), blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * i), Color.White);
+          sb.DrawString(font, destinationPlanets[i].ToString(), new Vector2(blankMenuDestination.X + 50, blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * i), Color.White);
         }
       }
 
       // Details start at row 7, leaving a gap of two rows below the five destinations.
-      sb.DrawString(font, "Difficulty: " + destinationDifficulties[currentHighlightIndex].ToString(), new Vector2((float)(blankMenuDestination.X + 50), blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * 7), Color.White);
-      sb.DrawString(font, "Reward: " + destinationRewards[currentHighlightIndex].ToString(), new Vector2((float)(blankMenuDestination.X + 50), blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * 8), Color.White);
-      sb.DrawString(font, "Gemeralds: " + destinationGemeralds[currentHighlightIndex].ToString(), new Vector2((float)(blankMenuDestination.X + 50), blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * 9), Color.White);
+      sb.DrawString(font, "Difficulty: " + destinationDifficulties[currentHighlightIndex].ToString(), new Vector2(blankMenuDestination.X + 50, blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * 7), Color.White);
+      sb.DrawString(font, "Reward: " + destinationRewards[currentHighlightIndex].ToString(), new Vector2(blankMenuDestination.X + 50, blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * 8), Color.White);
+      sb.DrawString(font, "Gemeralds: " + destinationGemeralds[currentHighlightIndex].ToString(), new Vector2(blankMenuDestination.X + 50, blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * 9), Color.White);
 
       // Shown in red under the same condition that blocks Enter, when the cargo exceeds the
       // current capacity.
       if (destinationCargo[currentHighlightIndex] > (int)dataDictionary[TData.CargoCapacity])
       {
-        sb.DrawString(font, "Cargo Amount: " + destinationCargo[currentHighlightIndex].ToString(), new Vector2((float)(blankMenuDestination.X + 50), blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * 10), Color.Red);
+        sb.DrawString(font, "Cargo Amount: " + destinationCargo[currentHighlightIndex].ToString(), new Vector2(blankMenuDestination.X + 50, blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * 10), Color.Red);
       }
       else
       {
-        sb.DrawString(font, "Cargo Amount: " + destinationCargo[currentHighlightIndex].ToString(), new Vector2((float)(blankMenuDestination.X + 50), blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * 10), Color.White);
+        sb.DrawString(font, "Cargo Amount: " + destinationCargo[currentHighlightIndex].ToString(), new Vector2(blankMenuDestination.X + 50, blankMenuDestination.Y + 100 + (GlobalDefs.fontHeight + 10) * 10), Color.White);
       }
 
       
       // Centres the cargo capacity text horizontally, 60 px above the bottom of the panel.
-      sb.DrawString(font, "Cargo Space: " + dataDictionary[TData.CargoCapacity].ToString(), new Vector2((float)blankMenuDestination.X + blankMenuDestination.Width / 2 - font.MeasureString("Cargo Space: " + dataDictionary[TData.CargoCapacity].ToString()).X / 2, (float)(blankMenuDestination.Y + blankMenuDestination.Height - 60)), Color.White);
+      sb.DrawString(font, "Cargo Space: " + dataDictionary[TData.CargoCapacity].ToString(), new Vector2(blankMenuDestination.X + blankMenuDestination.Width / 2 - font.MeasureString("Cargo Space: " + dataDictionary[TData.CargoCapacity].ToString()).X / 2, blankMenuDestination.Y + blankMenuDestination.Height - 60), Color.White);
     }
 
     private void DrawUpgradesSubMenu(SpriteBatch sb)

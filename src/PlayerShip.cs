@@ -623,12 +623,12 @@ namespace StarSwipe
                 {
                     // Upward motion runs at 0.75 of the base speed and downward at 1.25. At
                     // enginePower 1 that is 225 and 375 pixels per second.
-                    worldPosition.Y -= (float)(gameTime.ElapsedGameTime.TotalSeconds * 300 * enginePower * .75);
+                    worldPosition.Y -= (float)(gameTime.ElapsedGameTime.TotalSeconds * ShipMoveSpeed * enginePower * .75);
                 }
 
                 if (input.KeyboardState.IsKeyDown(Keys.Down))
                 {
-                    worldPosition.Y += (float)(gameTime.ElapsedGameTime.TotalSeconds * 300 * enginePower * 1.25);
+                    worldPosition.Y += (float)(gameTime.ElapsedGameTime.TotalSeconds * ShipMoveSpeed * enginePower * 1.25);
                 }
 
                 //if we can currently shoot the next gun in the list
@@ -683,7 +683,7 @@ namespace StarSwipe
 
                             switch (shots.CurrentShotType)
                             {
-                                case 0:// ShotTypes.Bullet:
+                                case (int)ShotTypes.Bullet:
                                     // The base delay is divided by the number of weapons of that
                                     // type. Two guns with a bullet delay of 0.1 give 0.05 s
                                     // between bullet shots, so each gun still fires about every
@@ -691,11 +691,11 @@ namespace StarSwipe
                                     shotdelay[(int)weaponTypes[nextWeapon]] = bulletDelay / (numGuns > 0 ? numGuns : 1);
                                     break;
                                 
-                                case 1:// ShotTypes.Laser:
+                                case (int)ShotTypes.Laser:
                                     shotdelay[(int)weaponTypes[nextWeapon]] = laserDelay / (numLasers > 0 ? numLasers : 1);
                                     break;
                                 
-                                case 2:// ShotTypes.Missile:
+                                case (int)ShotTypes.Missile:
                                     shotdelay[(int)weaponTypes[nextWeapon]] = missileDelay / (numMissiles > 0 ? numMissiles : 1);
                                     break;
                                 

@@ -113,8 +113,8 @@ namespace StarSwipe
             dataDictionary.Add(TData.CurrentShip, ShipTypes.Robin);
             // Costs and levels are boxed as int, and readers unbox them with (int). They must stay
             // int and not be widened to long.
-            dataDictionary.Add(TData.jumpCost, (int)10);
-            dataDictionary.Add(TData.levelCost, (int)10);
+            dataDictionary.Add(TData.jumpCost, 10);
+            dataDictionary.Add(TData.levelCost, 10);
             dataDictionary.Add(TData.score, 0L);
             // Three equal shares of 33.33 give a near-even power split. Each delta starts at zero,
             // so SetGameConditions applies no shift on the first run.
@@ -370,8 +370,8 @@ namespace StarSwipe
             dataDictionary[TData.Cash] = 0L;
             dataDictionary[TData.CurrentWeapons] = new ShotTypes[] { ShotTypes.Bullet };
             dataDictionary[TData.CurrentShip] = ShipTypes.Robin;
-            dataDictionary[TData.jumpCost] = (int)10;
-            dataDictionary[TData.levelCost] = (int)10;
+            dataDictionary[TData.jumpCost] = 10;
+            dataDictionary[TData.levelCost] = 10;
             dataDictionary[TData.weaponPower] = 33.33f;
             dataDictionary[TData.WeaponStrengthMax] = 0.0f;
             dataDictionary[TData.enginePower] = 33.33f;
@@ -379,21 +379,21 @@ namespace StarSwipe
             dataDictionary[TData.shieldPower] = 33.33f;
             dataDictionary[TData.ShieldStrengthMax] = 0.0f;
             dataDictionary[TData.ShipColor] = ShipColors.orange;
-            dataDictionary[TData.shipLevel] = (int)1;
-            dataDictionary[TData.weaponLevel] = (int)0;
-            dataDictionary[TData.engineLevel] = (int)0;
+            dataDictionary[TData.shipLevel] = 1;
+            dataDictionary[TData.weaponLevel] = 0;
+            dataDictionary[TData.engineLevel] = 0;
             // The Robin is the starting ship: owned, armed with one gun, and with its cargo, armour
             // and fuel of 10. Counts and maximums are boxed as int.
             dataDictionary[TData.HasRobin] = true;
             dataDictionary[TData.HasSparrow] = false;
             dataDictionary[TData.HasHawk] = false;
             dataDictionary[TData.HasKestrel] = false;
-            dataDictionary[TData.GunCount] = (int)1;
-            dataDictionary[TData.LaserCount] = (int)0;
-            dataDictionary[TData.MissleCount] = (int)0;
-            dataDictionary[TData.CargoCapacity] = (int)10;
-            dataDictionary[TData.ArmorMax] = (int)10;
-            dataDictionary[TData.FuelMax] = (int)10;
+            dataDictionary[TData.GunCount] = 1;
+            dataDictionary[TData.LaserCount] = 0;
+            dataDictionary[TData.MissleCount] = 0;
+            dataDictionary[TData.CargoCapacity] = 10;
+            dataDictionary[TData.ArmorMax] = 10;
+            dataDictionary[TData.FuelMax] = 10;
         }
 
         #region Sound and Display Control

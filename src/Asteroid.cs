@@ -208,7 +208,7 @@ namespace StarSwipe
             smallScale = 0.2f * GlobalDefs.AsteroidSizeModifier;
             // The pixel array is sized width times height of the source rectangle, because GetData
             // reads exactly that rectangle. For the small type that is 156 by 156, or 24336
-            // colors. These arrays are returned by Texture, presumably for per-pixel collision.
+            // colors. These arrays are returned by Texture for per-pixel collision.
             smallColorData = new Color[smallRectangle.Width * smallRectangle.Height];
             asteroidsTexture.GetData<Color>(0, smallRectangle, smallColorData,
                 0, smallColorData.Length);

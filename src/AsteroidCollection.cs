@@ -46,7 +46,7 @@ namespace StarSwipe
         public override void Initialize()
         {
             playerShip = (IPlayerShip)Game.Services.GetService(typeof(IPlayerShip));
-            gemeralds = (IGemeralds)Game.Services.GetService(typeof(IGemeralds)); ;
+            gemeralds = (IGemeralds)Game.Services.GetService(typeof(IGemeralds));
             game = (IGame)Game.Services.GetService(typeof(IGame));
             base.Initialize();
         }

@@ -41,8 +41,7 @@ namespace StarSwipe
                 backgroundTexture = tex;
             }
             random = new Random();
-            // The random x is capped at 2704, presumably so the 1500-wide slice stays inside the
-            // texture.
+            // The 1500-wide slice starts at a random x below 2704.
             int rand = (int)(random.NextDouble() * 2704);
             sourceRectangle = new Rectangle(rand, 0, 1500, 4064);
             ResetBackground();

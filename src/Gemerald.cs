@@ -31,7 +31,7 @@ namespace StarSwipe
         private Rectangle worldRectangle;
 
         /// <summary>
-        /// The world PositionData object representing where the gemerald is.
+        /// The world position of the gemerald's centre.
         /// </summary>
         public Vector2 worldPosition;
 
@@ -188,7 +188,7 @@ namespace StarSwipe
             // First check if the Gemerald has been collected.
             if (collected) return true;
 
-            // Update physical PositionData.
+            // Update the world position.
             worldPosition.Y += GlobalDefs.VerticalMoveSpeed * (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             // Calculate screen position.

@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using StarSwipeLibrary;  // NOTE: Added for Utility.
+using StarSwipeLibrary;
 
 namespace StarSwipe
 {
@@ -196,8 +196,6 @@ namespace StarSwipe
                 switch (type)
                 {
                     case ShotTypes.Bullet:
-                        // Return values from Update: -1 means remove, 1 means a first hit that
-                        // should award points, and 0 means keep the shot.
                         return (int)(bulletScore * GlobalDefs.ScoreModifier);
                     case ShotTypes.Laser:
                         return (int)(laserScore * GlobalDefs.ScoreModifier);
@@ -282,7 +280,8 @@ namespace StarSwipe
         }
 
         /// <summary>
-        /// Called to update the shot's position and check for collisions.
+        /// Called to update the shot's position and check for collisions. Returns -1 to remove
+        /// the shot, 1 for a first hit that should award points, and 0 to keep the shot.
         /// </summary>
         public Int16 Update(GameTime gameTime, IAsteroids asteroids)
         {

@@ -94,9 +94,8 @@ namespace StarSwipe
                 for (int i = 0; i < shots.Count; i++)
                 {
 
-                    // From how the result is used: above zero means the shot is still alive, and
-                    // exactly 1 means it hit on this frame; below zero means it is finished and is
-                    // removed.
+                    // 1 means the shot hit on this frame, 0 means it flies on, and below zero means
+                    // it is finished and is removed.
                     short status = shots[i].Update(gameTime, asteroids);
 
                     if (status > 0)

@@ -567,15 +567,14 @@ namespace StarSwipe
             // block. The block count is the row count divided by 3. The first 18 characters of each
             // row fill indicators[row * 18 + column]. A row shorter than 18 characters, or a row
             // count that is not a multiple of 3, throws.
-            AsteroidBlockData data = Content.Load<AsteroidBlockData>(@"Xml\" +
-                @"AsteroidBlocksEasy");
-            string[] strArray = data.indicators.Split("\n".ToCharArray());
+            AsteroidBlockData data = Content.Load<AsteroidBlockData>(@"Xml\AsteroidBlocksEasy");
+            string[] rows = data.indicators.Split("\n".ToCharArray());
 
-            asteroidBlocksEasy = new AsteroidBlock[strArray.Length / 3];
+            asteroidBlocksEasy = new AsteroidBlock[rows.Length / 3];
 
             int blockNo = 0;
             int i = 0;
-            while (i < strArray.Length)
+            while (i < rows.Length)
             {
                 asteroidBlocksEasy[blockNo] = new AsteroidBlock();
 
@@ -583,7 +582,7 @@ namespace StarSwipe
                 {
                     for (int k = 0; k < 18; k++)
                     {
-                        asteroidBlocksEasy[blockNo].indicators[j * 18 + k] = strArray[i][k];
+                        asteroidBlocksEasy[blockNo].indicators[j * 18 + k] = rows[i][k];
                     }   
                     i++;
                 }
@@ -592,15 +591,14 @@ namespace StarSwipe
 
 //*******************************************************************************
 
-            data = Content.Load<AsteroidBlockData>(@"Xml\" +
-                @"AsteroidBlocksMedium");
-            strArray = data.indicators.Split("\n".ToCharArray());
+            data = Content.Load<AsteroidBlockData>(@"Xml\AsteroidBlocksMedium");
+            rows = data.indicators.Split("\n".ToCharArray());
 
-            asteroidBlocksMedium = new AsteroidBlock[strArray.Length / 3];
+            asteroidBlocksMedium = new AsteroidBlock[rows.Length / 3];
 
             blockNo = 0;
             i = 0;
-            while (i < strArray.Length)
+            while (i < rows.Length)
             {
                 asteroidBlocksMedium[blockNo] = new AsteroidBlock();
 
@@ -608,7 +606,7 @@ namespace StarSwipe
                 {
                     for (int k = 0; k < 18; k++)
                     {
-                        asteroidBlocksMedium[blockNo].indicators[j * 18 + k] = strArray[i][k];
+                        asteroidBlocksMedium[blockNo].indicators[j * 18 + k] = rows[i][k];
                     }
                     i++;
                 }
@@ -617,15 +615,14 @@ namespace StarSwipe
 
 //*******************************************************************************
 
-            data = Content.Load<AsteroidBlockData>(@"Xml\" +
-                @"AsteroidBlocksHard");
-            strArray = data.indicators.Split("\n".ToCharArray());
+            data = Content.Load<AsteroidBlockData>(@"Xml\AsteroidBlocksHard");
+            rows = data.indicators.Split("\n".ToCharArray());
 
-            asteroidBlocksHard = new AsteroidBlock[strArray.Length / 3];
+            asteroidBlocksHard = new AsteroidBlock[rows.Length / 3];
 
             blockNo = 0;
             i = 0;
-            while (i < strArray.Length)
+            while (i < rows.Length)
             {
                 asteroidBlocksHard[blockNo] = new AsteroidBlock();
 
@@ -633,7 +630,7 @@ namespace StarSwipe
                 {
                     for (int k = 0; k < 18; k++)
                     {
-                        asteroidBlocksHard[blockNo].indicators[j * 18 + k] = strArray[i][k];
+                        asteroidBlocksHard[blockNo].indicators[j * 18 + k] = rows[i][k];
                     }
                     i++;
                 }
